@@ -1167,7 +1167,7 @@ public class oreGUI3 : MonoBehaviour {
 		for(int i=1;i<=numLen;i+=1) {
 			int num3 = startTexID + eigo2[str.Substring(strcount,1)];
 			drawTexLX_naname(num3,x + curPosi - (1.0f-kerning2[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
-			curPosi += sp*kerning[str.Substring(strcount,1)];
+			curPosi += sp*kerning2[str.Substring(strcount,1)];
 			strcount+=1;
 		}
 	}
@@ -1253,8 +1253,8 @@ public class oreGUI3 : MonoBehaviour {
 	}
 	
 	public void drawTime2(int scoreint, float sc_nw, float sc_sp, float stg_y, System.TimeSpan ts) {
-		// Only the first six characters are drawn. For 450 ms, "450" is truncated to "45".
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + ts.Milliseconds.ToString("D2");
+		// Minutes, seconds and hundredths make six digits. For 450 ms the hundredths are "45".
+		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + (ts.Milliseconds/10).ToString("D2");
 		float h=(float)Screen.width/(float)Screen.height*10;
 		float asp=(float)Screen.width/(float)Screen.height;
 		int numLen= 6;
@@ -1283,7 +1283,7 @@ public class oreGUI3 : MonoBehaviour {
 	
 		public void drawTime3(int scoreint, float sc_nw, float sc_sp, float stg_y, System.TimeSpan ts) {
 		float dots = 4f;
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + ts.Milliseconds.ToString("D2");
+		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + (ts.Milliseconds/10).ToString("D2");
 		float h=(float)Screen.width/(float)Screen.height*10;
 		float asp=(float)Screen.width/(float)Screen.height;
 		int numLen= 6;
@@ -1322,7 +1322,7 @@ public class oreGUI3 : MonoBehaviour {
 	
 			public void drawTime4(float sc_nw, float sc_sp, float stg_y, System.TimeSpan ts, Color col = default(Color)) {
 		float dots = 4f;
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + ts.Milliseconds.ToString("D2");
+		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + (ts.Milliseconds/10).ToString("D2");
 		float h=(float)Screen.width/(float)Screen.height*10;
 		float asp=(float)Screen.width/(float)Screen.height;
 		int numLen= 6;
@@ -1361,10 +1361,9 @@ public class oreGUI3 : MonoBehaviour {
 	
 public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Color col = default(Color)) {
 		int startTexID = 0; 
-		// This produces "mm:ss.ff" text drawn with the main glyph strip at offset 0, so atlas IDs
-		// 0 and up must hold that strip. Substring(0,8) drops the third millisecond digit when one
-		// is present.
-		string scoreString= ts.Minutes.ToString("D2") +":"+ ts.Seconds.ToString("D2") +"."+ ts.Milliseconds.ToString("D2");
+		// This produces "mm:ss.ff" text, ff the hundredths, drawn with the main glyph strip at
+		// offset 0, so atlas IDs 0 and up must hold that strip.
+		string scoreString= ts.Minutes.ToString("D2") +":"+ ts.Seconds.ToString("D2") +"."+ (ts.Milliseconds/10).ToString("D2");
 		scoreString=scoreString.Substring(0,8);
 		sp = sca * sp;
 		float len = 0.0f;
@@ -1392,7 +1391,7 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 			/// </summary>
 			public void drawTime4_xp(float sc_nw, float sc_sp, float stg_x, float stg_y, System.TimeSpan ts, Color col = default(Color)) {
 		float dots = 4f;
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + ts.Milliseconds.ToString("D2");
+		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + (ts.Milliseconds/10).ToString("D2");
 		float h=(float)Screen.width/(float)Screen.height*10;
 		float asp=(float)Screen.width/(float)Screen.height;
 		int numLen= 6;
@@ -1712,8 +1711,8 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 		// so x runs from about -8.89 to 8.89.
 		tapX = 10.0f * ((float)Screen.width/(float)Screen.height)*tapX - 10.0f*((float)Screen.width/(float)Screen.height)*0.5f;
 		tapY = 10.0f *tapY - 5.0f ;		
-				float hw1 = Mathf.Abs(vertices[pln_id*4].x - vertices[pln_id*4+1].x);
-				float hw2 = Mathf.Abs(vertices[pln_id*4].y - vertices[pln_id*4+1].y);
+				float hw1 = Mathf.Abs(vertices[btnID[pln_id]*4].x - vertices[btnID[pln_id]*4+1].x);
+				float hw2 = Mathf.Abs(vertices[btnID[pln_id]*4].y - vertices[btnID[pln_id]*4+1].y);
 				// atari_hosei scales the margin by the quad's extent: 1 adds nothing, and 1.2 adds
 				// 0.2 of the width on each side. atari_hosei2 adds a fixed margin in world units.
 				// The low and high edges only hold while the quad is neither rotated nor flipped.
@@ -1736,8 +1735,8 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 		// the mouse.
 		tapX = 10.0f * ((float)Screen.width/(float)Screen.height)*tapX - 10.0f*((float)Screen.width/(float)Screen.height)*0.5f;
 		tapY = 10.0f *tapY - 5.0f ;		
-				float hw1 = Mathf.Abs(vertices[pln_id*4].x - vertices[pln_id*4+1].x);
-				float hw2 = Mathf.Abs(vertices[pln_id*4].y - vertices[pln_id*4+1].y);
+				float hw1 = Mathf.Abs(vertices[btnID[pln_id]*4].x - vertices[btnID[pln_id]*4+1].x);
+				float hw2 = Mathf.Abs(vertices[btnID[pln_id]*4].y - vertices[btnID[pln_id]*4+1].y);
 				if(tapX>=vertices[btnID[pln_id]*4+1].x-(atari_hosei-1) * hw1-atari_hosei2 
 				&& tapX<=vertices[btnID[pln_id]*4].x+(atari_hosei-1) * hw1+atari_hosei2 
 				&& tapY>=vertices[btnID[pln_id]*4+1].y-(atari_hosei-1) * hw2-atari_hosei2 
