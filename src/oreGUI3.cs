@@ -1468,11 +1468,11 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 		
 	public void drawTime6(int scoreint, float sc_nw, float sc_sp, float stg_y, System.TimeSpan ts) {
 		// Digits come from entries 10 to 19 and the narrow separator from entry 20. The separators
-		// sit at positions 2 and 5 of the 7 glyphs drawn.
+		// sit at positions 3 and 6 of the 8 glyphs drawn: minutes, seconds and hundredths.
 		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + ts.Milliseconds.ToString("D3");
 		float h=(float)Screen.width/(float)Screen.height*10;
 		float asp=(float)Screen.width/(float)Screen.height;
-		int numLen= 6;
+		int numLen= 7;
 		float scr_len = (float)(numLen);
 		float scr_cx = (((scr_len-0.5f)*sc_nw+sc_sp*(scr_len+1)+(sc_nw*(0.37037036f/2f)+sc_nw*0.37037036f))*-0.5f)*asp;
 
