@@ -305,10 +305,10 @@ public class oreGUI3 : MonoBehaviour {
 	  	float x2 = x;
 	  	float x3 = x;
 	  	float x4 = x+wid;
-	  	float y1 = y-hei;
-	  	float y2 = y;
-	  	float y3 = y-hei;
-	  	float y4 = y;
+	  	float y1 = y;
+	  	float y2 = y-hei;
+	  	float y3 = y;
+	  	float y4 = y-hei;
   		
 		vertices[plane_id*4]	 	= new Vector3(x1, y1);
 		vertices[plane_id*4+1] 	= new Vector3(x2, y2);

@@ -159,8 +159,10 @@ public class oreGUI3Tests {
 		At(v, 23, 0, -1f, 0.5f);
 		At(v, 24, 0, 0f, 0.5f);
 		At(v, 24, 1, 2f, -0.5f);
-		At(v, 25, 0, 4f, -2f);
-		At(v, 25, 1, 1f, 2f);
+		// Top-left anchored, in the corner order: the top UVs land on the top corners.
+		At(v, 25, 0, 4f, 2f);
+		At(v, 25, 1, 1f, -2f);
+		At(v, 25, 2, 1f, 2f);
 	}
 
 	[Fact]
