@@ -770,8 +770,8 @@ public class oreGUI3 : MonoBehaviour {
 		
 		int strcount=0; 
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + int.Parse(numStr.Substring(strcount,1));
-			drawTexLY(num3,x + (i-1)*sp,y,sca,0f);
+			int texID = startTexID + int.Parse(numStr.Substring(strcount,1));
+			drawTexLY(texID,x + (i-1)*sp,y,sca,0f);
 			strcount+=1;
 		}
 	}
@@ -786,8 +786,8 @@ public class oreGUI3 : MonoBehaviour {
 		
 		int strcount=0; 
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + int.Parse(numStr.Substring(numLen-strcount - 1,1));
-			drawTexLY(num3,x - (i-1)*sp,y,sca,0f);
+			int texID = startTexID + int.Parse(numStr.Substring(numLen-strcount - 1,1));
+			drawTexLY(texID,x - (i-1)*sp,y,sca,0f);
 			strcount+=1;
 		}
 	}
@@ -803,8 +803,8 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX(num3,x + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX(texID,x + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -817,8 +817,8 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX(num3,x + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX(texID,x + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -830,8 +830,8 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX_naname(num3,x + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX_naname(texID,x + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -847,8 +847,8 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(numLen - strcount-1,1)];
-			drawTexLX(num3,x - curPosi + (1.0f-kerning[str.Substring(numLen - strcount-1,1)])*sp*0.5f,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[str.Substring(numLen - strcount-1,1)];
+			drawTexLX(texID,x - curPosi + (1.0f-kerning[str.Substring(numLen - strcount-1,1)])*sp*0.5f,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[str.Substring(numLen - strcount-1,1)];
 			strcount+=1;
 		}
@@ -861,8 +861,8 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(numLen - strcount-1,1)];
-			drawTexLX(num3,x - curPosi + (1.0f-kerning[str.Substring(numLen - strcount-1,1)])*sp*0.5f,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[str.Substring(numLen - strcount-1,1)];
+			drawTexLX(texID,x - curPosi + (1.0f-kerning[str.Substring(numLen - strcount-1,1)])*sp*0.5f,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[str.Substring(numLen - strcount-1,1)];
 			strcount+=1;
 		}
@@ -874,8 +874,8 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(numLen - strcount-1,1)];
-			drawTexLX_naname(num3,x - curPosi + (1.0f-kerning[str.Substring(numLen - strcount-1,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
+			int texID = startTexID + eigo[str.Substring(numLen - strcount-1,1)];
+			drawTexLX_naname(texID,x - curPosi + (1.0f-kerning[str.Substring(numLen - strcount-1,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
 			curPosi += sp*kerning[str.Substring(numLen - strcount-1,1)];
 			strcount+=1;
 		}
@@ -893,7 +893,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
 			len += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -901,8 +901,8 @@ public class oreGUI3 : MonoBehaviour {
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX(num3,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX(texID,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -915,7 +915,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
 			len += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -923,8 +923,8 @@ public class oreGUI3 : MonoBehaviour {
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX(num3,slide + startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX(texID,slide + startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -941,7 +941,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
 			len += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -949,8 +949,8 @@ public class oreGUI3 : MonoBehaviour {
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX(num3,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX(texID,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}	
@@ -980,7 +980,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
 			len += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -989,8 +989,8 @@ public class oreGUI3 : MonoBehaviour {
 		curPosi = 0.0f;
 		
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX(num3,slide + startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX(texID,slide + startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}	
@@ -1007,7 +1007,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
 			len += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1015,8 +1015,8 @@ public class oreGUI3 : MonoBehaviour {
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX(num3,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX(texID,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1030,7 +1030,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
 			len += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1038,8 +1038,8 @@ public class oreGUI3 : MonoBehaviour {
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX_naname(num3,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,rot,asp,col,naname);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX_naname(texID,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,rot,asp,col,naname);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1056,7 +1056,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
 			len += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1064,11 +1064,11 @@ public class oreGUI3 : MonoBehaviour {
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
 			if(i>=col2bd) {
-				drawTexLX_naname(num3,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,rot,asp,col2,naname);				
+				drawTexLX_naname(texID,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,rot,asp,col2,naname);				
 			} else {
-				drawTexLX_naname(num3,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,rot,asp,col,naname);
+				drawTexLX_naname(texID,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,rot,asp,col,naname);
 			}
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
@@ -1082,7 +1082,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
 			len += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1090,8 +1090,8 @@ public class oreGUI3 : MonoBehaviour {
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[str.Substring(strcount,1)];
-			drawTexLX_naname(num3,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
+			int texID = startTexID + eigo[str.Substring(strcount,1)];
+			drawTexLX_naname(texID,startPosi + curPosi - (1.0f-kerning[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
 			curPosi += sp*kerning[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1108,7 +1108,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo2[str.Substring(strcount,1)];
+			int texID = startTexID + eigo2[str.Substring(strcount,1)];
 			len += sp*kerning2[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1116,8 +1116,8 @@ public class oreGUI3 : MonoBehaviour {
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo2[str.Substring(strcount,1)];
-			drawTexLX_naname(num3,startPosi + curPosi - (1.0f-kerning2[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
+			int texID = startTexID + eigo2[str.Substring(strcount,1)];
+			drawTexLX_naname(texID,startPosi + curPosi - (1.0f-kerning2[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
 			curPosi += sp*kerning2[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1130,7 +1130,7 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo2[str.Substring(strcount,1)];
+			int texID = startTexID + eigo2[str.Substring(strcount,1)];
 			len += sp*kerning2[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1138,8 +1138,8 @@ public class oreGUI3 : MonoBehaviour {
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo2[str.Substring(strcount,1)];
-			drawTexLX_naname(num3,startPosi + curPosi - (1.0f-kerning2[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,0f,1.0f,col,naname);
+			int texID = startTexID + eigo2[str.Substring(strcount,1)];
+			drawTexLX_naname(texID,startPosi + curPosi - (1.0f-kerning2[str.Substring(strcount,1)])*sp*0.5f + xShift,y,sca,0f,1.0f,col,naname);
 			curPosi += sp*kerning2[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1152,8 +1152,8 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo2[str.Substring(numLen - strcount-1,1)];
-			drawTexLX_naname(num3,x - curPosi + (1.0f-kerning2[str.Substring(numLen - strcount-1,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
+			int texID = startTexID + eigo2[str.Substring(numLen - strcount-1,1)];
+			drawTexLX_naname(texID,x - curPosi + (1.0f-kerning2[str.Substring(numLen - strcount-1,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
 			curPosi += sp*kerning2[str.Substring(numLen - strcount-1,1)];
 			strcount+=1;
 		}
@@ -1165,8 +1165,8 @@ public class oreGUI3 : MonoBehaviour {
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo2[str.Substring(strcount,1)];
-			drawTexLX_naname(num3,x + curPosi - (1.0f-kerning2[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
+			int texID = startTexID + eigo2[str.Substring(strcount,1)];
+			drawTexLX_naname(texID,x + curPosi - (1.0f-kerning2[str.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col,naname);
 			curPosi += sp*kerning2[str.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1371,7 +1371,7 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 		int strcount=0; 
 		float curPosi = 0.0f;
 		for(int i=1;i<numLen;i+=1) {
-			int num3 = startTexID + eigo[scoreString.Substring(strcount,1)];
+			int texID = startTexID + eigo[scoreString.Substring(strcount,1)];
 			len += sp*kerning[scoreString.Substring(strcount,1)];
 			strcount+=1;
 		}
@@ -1379,8 +1379,8 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 		strcount=0;
 		curPosi = 0.0f;
 		for(int i=1;i<=numLen;i+=1) {
-			int num3 = startTexID + eigo[scoreString.Substring(strcount,1)];
-			drawTexLX(num3,startPosi + curPosi - (1.0f-kerning[scoreString.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
+			int texID = startTexID + eigo[scoreString.Substring(strcount,1)];
+			drawTexLX(texID,startPosi + curPosi - (1.0f-kerning[scoreString.Substring(strcount,1)])*sp*0.5f,y,sca,0f,1.0f,col);
 			curPosi += sp*kerning[scoreString.Substring(strcount,1)];
 			strcount+=1;
 		}	
