@@ -57,9 +57,6 @@ public class oreGUI3 : MonoBehaviour {
 	int okuID;
 
 
-	public oreGUI3() {
-	}
-
 	/// <summary>
 	/// The lookup tables are built here, not in init. Text methods used before Start has run would
 	/// find them null.
@@ -1177,8 +1174,8 @@ public class oreGUI3 : MonoBehaviour {
 	/// "000". Atlas IDs 0 to 9 are taken as the digits.
 	/// </summary>
 	public void drawscore(int scoreint, float sc_nw, float sc_sp, float stg_y) {
-		float h=(float)Screen.width/(float)Screen.height*10;
-		float asp=(float)Screen.width/(float)Screen.height;
+		float h=(float)Screen.width/Screen.height*10;
+		float asp=(float)Screen.width/Screen.height;
 		string scoreString=scoreint.ToString();
 		if(scoreint<1) {
 			scoreString="000";	
@@ -1188,7 +1185,7 @@ public class oreGUI3 : MonoBehaviour {
 			scoreString="0"+scoreString;	
 		}
 		int numLen= scoreString.Length;
-		float scr_len = (float)(numLen);
+		float scr_len = numLen;
 		// Starts at minus half the total row width, so the row is centred on x = 0. The 0.37 and
 		// 1.148 factors are the relative widths of entries 300 and 301 against a digit.
 		float scr_cx = (((scr_len-0.5f)*sc_nw+sc_sp*(scr_len+1)+(sc_nw*(1.1481482f/2f)+sc_nw*0.37037036f))*-0.5f)*asp;
@@ -1225,11 +1222,11 @@ public class oreGUI3 : MonoBehaviour {
 	public void drawTime(int scoreint, float sc_nw, float sc_sp, float stg_y, System.TimeSpan ts) {
 		// Minutes, seconds and three-digit milliseconds make 7 digits. Entry 10 is drawn at the
 		// third position and entry 11 at the sixth, giving mm[10]ss[11]mmm.
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + ts.Milliseconds.ToString("D3");
-		float h=(float)Screen.width/(float)Screen.height*10;
-		float asp=(float)Screen.width/(float)Screen.height;
+		string scoreString= ts.Minutes.ToString("D2") + ts.Seconds.ToString("D2") + ts.Milliseconds.ToString("D3");
+		float h=(float)Screen.width/Screen.height*10;
+		float asp=(float)Screen.width/Screen.height;
 		int numLen= 7;
-		float scr_len = (float)(numLen);
+		float scr_len = numLen;
 		float scr_cx = (((scr_len-0.5f)*sc_nw+sc_sp*(scr_len+1)+(sc_nw*(0.37037036f/2f)+sc_nw*0.37037036f))*-0.5f)*asp;
 
 		int strcount=0;
@@ -1254,11 +1251,11 @@ public class oreGUI3 : MonoBehaviour {
 	
 	public void drawTime2(int scoreint, float sc_nw, float sc_sp, float stg_y, System.TimeSpan ts) {
 		// Minutes, seconds and hundredths make six digits. For 450 ms the hundredths are "45".
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + (ts.Milliseconds/10).ToString("D2");
-		float h=(float)Screen.width/(float)Screen.height*10;
-		float asp=(float)Screen.width/(float)Screen.height;
+		string scoreString= ts.Minutes.ToString("D2") + ts.Seconds.ToString("D2") + (ts.Milliseconds/10).ToString("D2");
+		float h=(float)Screen.width/Screen.height*10;
+		float asp=(float)Screen.width/Screen.height;
 		int numLen= 6;
-		float scr_len = (float)(numLen);
+		float scr_len = numLen;
 		float scr_cx = (((scr_len-0.5f)*sc_nw+sc_sp*(scr_len+1)+(sc_nw*(1.0f/2f)+sc_nw*1.0f))*-0.5f)*asp;
 
 		int strcount=0;
@@ -1283,11 +1280,11 @@ public class oreGUI3 : MonoBehaviour {
 	
 		public void drawTime3(int scoreint, float sc_nw, float sc_sp, float stg_y, System.TimeSpan ts) {
 		float dots = 4f;
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + (ts.Milliseconds/10).ToString("D2");
-		float h=(float)Screen.width/(float)Screen.height*10;
-		float asp=(float)Screen.width/(float)Screen.height;
+		string scoreString= ts.Minutes.ToString("D2") + ts.Seconds.ToString("D2") + (ts.Milliseconds/10).ToString("D2");
+		float h=(float)Screen.width/Screen.height*10;
+		float asp=(float)Screen.width/Screen.height;
 		int numLen= 6;
-		float scr_len = (float)(numLen);
+		float scr_len = numLen;
 		// dots/54 is the separator width relative to a digit, about 0.074 with dots 4. The
 		// separators get a narrower step and are nudged left by tPos.
 		float scr_cx = (((scr_len-0.5f)*sc_nw+sc_sp*(scr_len+1)+(sc_nw*(dots/54.0f/2.0f)+sc_nw*(dots/54.0f)))*-0.5f)*asp;
@@ -1322,11 +1319,11 @@ public class oreGUI3 : MonoBehaviour {
 	
 			public void drawTime4(float sc_nw, float sc_sp, float stg_y, System.TimeSpan ts, Color col = default(Color)) {
 		float dots = 4f;
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + (ts.Milliseconds/10).ToString("D2");
-		float h=(float)Screen.width/(float)Screen.height*10;
-		float asp=(float)Screen.width/(float)Screen.height;
+		string scoreString= ts.Minutes.ToString("D2") + ts.Seconds.ToString("D2") + (ts.Milliseconds/10).ToString("D2");
+		float h=(float)Screen.width/Screen.height*10;
+		float asp=(float)Screen.width/Screen.height;
 		int numLen= 6;
-		float scr_len = (float)(numLen);
+		float scr_len = numLen;
 		float scr_cx = (((scr_len-0.5f)*sc_nw+sc_sp*(scr_len+1)+(sc_nw*(dots/54.0f/2.0f)+sc_nw*(dots/54.0f)))*-0.5f)*asp;
 		scr_cx -= sc_nw*0.5f;
 		int strcount=0;
@@ -1391,11 +1388,10 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 			/// </summary>
 			public void drawTime4_xp(float sc_nw, float sc_sp, float stg_x, float stg_y, System.TimeSpan ts, Color col = default(Color)) {
 		float dots = 4f;
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + (ts.Milliseconds/10).ToString("D2");
-		float h=(float)Screen.width/(float)Screen.height*10;
-		float asp=(float)Screen.width/(float)Screen.height;
+		string scoreString= ts.Minutes.ToString("D2") + ts.Seconds.ToString("D2") + (ts.Milliseconds/10).ToString("D2");
+		float h=(float)Screen.width/Screen.height*10;
+		float asp=(float)Screen.width/Screen.height;
 		int numLen= 6;
-		float scr_len = (float)(numLen);
 		float scr_cx = stg_x;
 		scr_cx -= sc_nw*0.5f;
 		int strcount=0;
@@ -1432,10 +1428,10 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 			public void drawTime4str(float sc_nw, float sc_sp, float stg_y, string ts, Color col = default(Color)) {
 		float dots = 4f;
 		string scoreString= ts;
-		float h=(float)Screen.width/(float)Screen.height*10;
-		float asp=(float)Screen.width/(float)Screen.height;
+		float h=(float)Screen.width/Screen.height*10;
+		float asp=(float)Screen.width/Screen.height;
 		int numLen= 6;
-		float scr_len = (float)(numLen);
+		float scr_len = numLen;
 		float scr_cx = (((scr_len-0.5f)*sc_nw+sc_sp*(scr_len+1)+(sc_nw*(dots/54.0f/2.0f)+sc_nw*(dots/54.0f)))*-0.5f)*asp;
 		scr_cx -= sc_nw*0.5f;
 		int strcount=0;
@@ -1469,11 +1465,11 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 	public void drawTime6(int scoreint, float sc_nw, float sc_sp, float stg_y, System.TimeSpan ts) {
 		// Digits come from entries 10 to 19 and the narrow separator from entry 20. The separators
 		// sit at positions 3 and 6 of the 8 glyphs drawn: minutes, seconds and hundredths.
-		string scoreString= ts.Minutes.ToString("D2") + "" + ts.Seconds.ToString("D2") + "" + ts.Milliseconds.ToString("D3");
-		float h=(float)Screen.width/(float)Screen.height*10;
-		float asp=(float)Screen.width/(float)Screen.height;
+		string scoreString= ts.Minutes.ToString("D2") + ts.Seconds.ToString("D2") + ts.Milliseconds.ToString("D3");
+		float h=(float)Screen.width/Screen.height*10;
+		float asp=(float)Screen.width/Screen.height;
 		int numLen= 7;
-		float scr_len = (float)(numLen);
+		float scr_len = numLen;
 		float scr_cx = (((scr_len-0.5f)*sc_nw+sc_sp*(scr_len+1)+(sc_nw*(0.37037036f/2f)+sc_nw*0.37037036f))*-0.5f)*asp;
 
 		int strcount=0;
@@ -1704,12 +1700,12 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 
 	public bool touch_chkN(int pln_id, float atari_hosei = 0, float atari_hosei2=0) {
 		float	tapX,tapY;
-	    tapX = (float)Input.mousePosition.x / Screen.width;					
+	    tapX = Input.mousePosition.x / Screen.width;					
 	    tapY = (float)Input.mousePosition.y / Screen.height;    
 		// Converts the pointer to the same space the quads use: 10 units tall with y from -5 to 5,
 		// and x from -5*aspect to +5*aspect. For example, on 1920x1080 the aspect is about 1.778,
 		// so x runs from about -8.89 to 8.89.
-		tapX = 10.0f * ((float)Screen.width/(float)Screen.height)*tapX - 10.0f*((float)Screen.width/(float)Screen.height)*0.5f;
+		tapX = 10.0f * ((float)Screen.width/Screen.height)*tapX - 10.0f*((float)Screen.width/Screen.height)*0.5f;
 		tapY = 10.0f *tapY - 5.0f ;		
 				float hw1 = Mathf.Abs(vertices[btnID[pln_id]*4].x - vertices[btnID[pln_id]*4+1].x);
 				float hw2 = Mathf.Abs(vertices[btnID[pln_id]*4].y - vertices[btnID[pln_id]*4+1].y);
@@ -1733,7 +1729,7 @@ public void drawTime4nnn1(float sca, float sp, float y, System.TimeSpan ts, Colo
 	    tapY = tpos.y / Screen.height;    
 		// Same mapping as touch_chkN, but it uses the given screen position in pixels instead of
 		// the mouse.
-		tapX = 10.0f * ((float)Screen.width/(float)Screen.height)*tapX - 10.0f*((float)Screen.width/(float)Screen.height)*0.5f;
+		tapX = 10.0f * ((float)Screen.width/Screen.height)*tapX - 10.0f*((float)Screen.width/Screen.height)*0.5f;
 		tapY = 10.0f *tapY - 5.0f ;		
 				float hw1 = Mathf.Abs(vertices[btnID[pln_id]*4].x - vertices[btnID[pln_id]*4+1].x);
 				float hw2 = Mathf.Abs(vertices[btnID[pln_id]*4].y - vertices[btnID[pln_id]*4+1].y);
